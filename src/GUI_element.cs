@@ -189,8 +189,8 @@ public class GUI_element : MonoBehaviour {
 		if (gameObject.transform.position.z > -38 & id_mode_save == 1 | gameObject.transform.position.z > -38 & id_mode_save == 3)   {
 			
 			opposite_lane.gameObject.SetActive (true); 
-			// Opposite-lane metres divide by 3, not the 3.5 used for distance.
-			opposite_lane_dist += script_control [id_car].speed * Time.deltaTime / 3;
+			// Opposite-lane metres divide by 3.5, as distance does.
+			opposite_lane_dist += script_control [id_car].speed * Time.deltaTime / 3.5f;
 			
 		} else {
 			

@@ -27,8 +27,8 @@ public class add_point : MonoBehaviour {
 				
 		RaycastHit hit;
 		
-		// && binds tighter than ||, so the speed limit applies only to the backward ray.
-		if (Physics.Raycast(transform.position, Vector3.forward, out hit, 2) || Physics.Raycast(transform.position, -Vector3.forward, out hit, 2) && script_control.speed >= 120) {
+		// A car beside the player on either side counts only at speed 120 or more.
+		if ((Physics.Raycast(transform.position, Vector3.forward, out hit, 2) || Physics.Raycast(transform.position, -Vector3.forward, out hit, 2)) && script_control.speed >= 120) {
 			
 			// The flag counts each car once while the ray stays on it.
 			if (hit.collider.tag == "car_trafic"& !overtaking) {

@@ -300,8 +300,8 @@ public class garage : MonoBehaviour {
 			box_select_mode.gameObject.SetActive(true);
 			Text_one_way.text = string.Empty+point_race_load_mode_0;
 			Text_two_way.text = string.Empty+point_race_load_mode_1;
-			Text_two_way_hight.text = string.Empty+point_race_load_mode_2;
-			Text_one_way_hight.text = string.Empty+point_race_load_mode_3;
+			Text_two_way_hight.text = string.Empty+point_race_load_mode_3;
+			Text_one_way_hight.text = string.Empty+point_race_load_mode_2;
 		}else{
 			box_select_mode.gameObject.SetActive(false);
 		}
