@@ -109,7 +109,8 @@ public static class Program
 			Engine.Frame(frame);
 	}
 
-	public static GameObject Player() => Engine.objects.First(o => o.activeInHierarchy && o.tag == "Player");
+	public static GameObject Player() => Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == "Player")
+		?? throw new InvalidOperationException("no player car in this scene");
 
 	static void Show()
 	{
