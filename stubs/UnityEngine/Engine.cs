@@ -33,13 +33,14 @@ namespace UnityEngine
 			Physics.Step();
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
-			foreach (var behaviour in Behaviours())
+			var behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			foreach (var behaviour in behaviours)
 				if (!behaviour.started && Live(behaviour))
 				{
 					behaviour.started = true;
 					Call(behaviour, "Start");
 				}
-			foreach (var behaviour in Behaviours())
+			foreach (var behaviour in behaviours)
 				if (behaviour.started && Live(behaviour))
 					Call(behaviour, "Update");
 			foreach (var routine in routines.ToList())
@@ -55,8 +56,6 @@ namespace UnityEngine
 				Load(scene);
 			}
 		}
-
-		static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
 		static bool Live(MonoBehaviour behaviour) => behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 
