@@ -30,6 +30,7 @@ namespace UnityEngine
 		/// <summary>Physics events, Start, Update, coroutines, destroyed objects, then a pending scene load.</summary>
 		public static void Frame(float seconds)
 		{
+			// Before deltaTime changes: the movement that physics measures happened in the last frame.
 			Physics.Step();
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
