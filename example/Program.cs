@@ -70,8 +70,8 @@ public static class Program
 			Player().GetComponent<VehicleControl>().speed = Number(words[1]);
 			break;
 		case "lane":
-			var position = Player().transform.position;
-			Player().transform.position = new Vector3(position.x, position.y, Number(words[1]));
+			var player = Player().transform;
+			player.position = new Vector3(player.position.x, player.position.y, Number(words[1]));
 			break;
 		case "pref":
 			PlayerPrefs.SetInt(words[1], int.Parse(words[2]));
