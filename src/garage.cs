@@ -218,7 +218,7 @@ public class garage : MonoBehaviour {
 			play.gameObject.SetActive(false);
 		}
 		// After wheel mode is closed on an unbought wheel, the selection reverts to the last owned
-		// wheel recorded by Wheel_next or Wheel_back.
+		// wheel recorded by Wheel_next or Wheel_back on this car.
 		if(!wheel & buy_wheel == 0)
 		{
 			PlayerPrefs.SetInt("selected_wheel_"+id_car,selected_wheel_back);
@@ -336,6 +336,9 @@ public class garage : MonoBehaviour {
 		if(id_car < cars.Length-1 & !wheel)
 		{
 			PlayerPrefs.SetInt("id_car",id_car+1);
+			// The revert fallback belongs to the car it was recorded on; the next car falls back
+			// to its default set 0.
+			selected_wheel_back = 0;
 		}
 
 		for(int i = 0; i<wheel_part.Length; i++)
@@ -348,6 +351,7 @@ public class garage : MonoBehaviour {
 		if(id_car > 0 & !wheel)
 		{
 			PlayerPrefs.SetInt("id_car",id_car-1);
+			selected_wheel_back = 0;
 		}
 
 		for(int i = 0; i<wheel_part.Length; i++)

@@ -62,6 +62,10 @@ public class GarageTests : SceneTest
 		Program.Run(0.1f);
 		Assert.Equal(1, Pref("selected_wheel_0"));
 		Assert.True(Shown("Car_1_wheel_set_1") && !Shown("Car_1_wheel_set_4") && !Shown("bonus_money"));
+
+		Program.Tap("car_next");
+		Program.Run(0.1f);
+		Assert.Equal(0, Pref("selected_wheel_1"));
 	}
 
 	[Fact]
