@@ -41,9 +41,9 @@ public class menu : MonoBehaviour {
 		sound = PlayerPrefs.GetInt("sound");
 		control = PlayerPrefs.GetInt("control");
 		game_1 = PlayerPrefs.GetInt("game_1");
-		// The reward button appears only while the bonus is unclaimed. It is never hidden again
-		// from here, only in play_game_1.
-		if(game_1==0 & !intrnetAn)
+		// The reward button appears only while the bonus is unclaimed and the connectivity check has
+		// succeeded. It is never hidden again from here, only in play_game_1.
+		if(game_1==0 & intrnetAn)
 		{
 			game_button.gameObject.SetActive(true);
 		}

@@ -33,7 +33,9 @@ public class MenuTests : SceneTest
 	public void Reward_pays_1500_once_only()
 	{
 		Load("menu", ("money", 100));
-		Assert.True(Shown("game_button"));
+		// Not offered before the connectivity check succeeds; then shown as it would be online.
+		Assert.False(Shown("game_button"));
+		Find("game_button").SetActive(true);
 		Program.Tap("play_game_1");
 		Assert.Equal(1600, Pref("money"));
 		Assert.Equal(1, Pref("game_1"));
