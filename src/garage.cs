@@ -104,6 +104,11 @@ public class garage : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("buy_car_0", 1);
 		}
+		// A bought paint is saved one above its colour index, so 0 means the car was never painted.
+		for(int i = 0; i < car_materil.Length; i++)
+		{
+			if(PlayerPrefs.GetInt("id_color_"+i) > 0)car_materil[i].color = car_color[PlayerPrefs.GetInt("id_color_"+i)-1];
+		}
 
 		Panel_buy_car.gameObject.SetActive(false);
 		loadin = false;
@@ -394,8 +399,9 @@ public class garage : MonoBehaviour {
 			{
 				money-=500;
 				PlayerPrefs.SetInt("money",money);
-				// The color changes the shared material asset.
+				// The color changes the shared material asset and is saved for the next start.
 				car_materil[id_car].color = car_color[id_color];
+				PlayerPrefs.SetInt("id_color_"+id_car,id_color+1);
 				panel_buy.gameObject.SetActive(false);
 			}else{
 				Debug.Log("Недостаточно денег");

@@ -78,6 +78,10 @@ public class GarageTests : SceneTest
 		Program.Tap("buy_element");
 		Assert.Equal(100, Pref("money"));
 		Assert.Equal(new Color(0, 0, 1), PaintOf("Car_1"));
+		// A new start of the game resets the material asset, but the paint is saved.
+		Find("Car_1").renderer.material.color = Color.white;
+		Reload("garage");
+		Assert.Equal(new Color(0, 0, 1), PaintOf("Car_1"));
 
 		Program.Tap("select_mode");
 		Program.Tap("mode_race_id", 0);
