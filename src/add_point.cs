@@ -73,9 +73,9 @@ public class add_point : MonoBehaviour {
 		}
 		
 		////////////// shift_add//////////////
-		if (timer_show_point > 0) {
+		if (timer_show > 0) {
 						
-			timer_show_point -= Time.deltaTime;
+			timer_show -= Time.deltaTime;
 			nitro_add.gameObject.SetActive(true);
 			
 		} else {
