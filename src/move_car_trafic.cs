@@ -93,13 +93,13 @@ public class move_car_trafic : MonoBehaviour {
 			Destroy(gameObject);
 			spawn_trafic.max_car_trafic-=1;
 		}
-		// A car that touches another traffic car takes on its speed, so cars don't drive through
-		// each other.
+		// A car that touches another traffic car takes on its speed once, so cars don't drive
+		// through each other.
 		if(col.tag == "car_trafic" & !caught & !_crash)
 		{
 			speed_car = col.gameObject.GetComponent<move_car_trafic>().speed_car;
 			iTween.MoveTo(gameObject, iTween.Hash("path",iTweenPath.GetPath("move_line_"+line), "speed", speed_car));
-
+			caught = true;
 
 		}
 	}
