@@ -107,7 +107,8 @@ public class garage : MonoBehaviour {
 		// A bought paint is saved one above its colour index, so 0 means the car was never painted.
 		for(int i = 0; i < car_materil.Length; i++)
 		{
-			if(PlayerPrefs.GetInt("id_color_"+i) > 0)car_materil[i].color = car_color[PlayerPrefs.GetInt("id_color_"+i)-1];
+			int saved_color = PlayerPrefs.GetInt("id_color_"+i);
+			if(saved_color > 0)car_materil[i].color = car_color[saved_color-1];
 		}
 
 		Panel_buy_car.gameObject.SetActive(false);
