@@ -42,7 +42,7 @@ public class garage : MonoBehaviour {
 	private int money;
 	private int control;
 	private int sound;
-	private bool loadin;
+	private bool loading;
 	private bool mode_ok;
 	private bool upgrades;
 	private bool paint;
@@ -112,7 +112,7 @@ public class garage : MonoBehaviour {
 		}
 
 		Panel_buy_car.gameObject.SetActive(false);
-		loadin = false;
+		loading = false;
 		upgrades = false;
 		paint = false;
 		wheel = false;
@@ -199,7 +199,7 @@ public class garage : MonoBehaviour {
 		indicator_power.fillAmount = ((float)_power+max_power*2-80)/40;
 		indicator_durability.fillAmount = ((float)_braek+max_braek*2-20)/70;
 
-		if(loadin)load.gameObject.SetActive(true);
+		if(loading)load.gameObject.SetActive(true);
 		if(buy_car == 0)
 		{
 			text_price_car.text = price_car[id_car]+" $";
@@ -589,12 +589,12 @@ public class garage : MonoBehaviour {
 	public void select_map(int id_map)
 	{
 		if(id_map == 1){
-			loadin=true;
+			loading=true;
 			Application.LoadLevel("map_1");
 		}else{
 			if(buy_map == 1)
 			{
-				loadin=true;
+				loading=true;
 				Application.LoadLevel("map_2");
 			}
 		}

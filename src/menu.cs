@@ -12,16 +12,16 @@ public class menu : MonoBehaviour {
 	public Button sound_on;
 	public Button sound_off;
 	public RectTransform load;
-	private bool loadin;
-	private bool intrnetAn;
+	private bool loading;
+	private bool internet_ok;
 
 	void Start ()
 	{
-		// A request to a well-known site checks connectivity. Until it finishes, intrnetAn stays
+		// A request to a well-known site checks connectivity. Until it finishes, internet_ok stays
 		// false.
 		StartCoroutine (wwwGETUrl ());
 		money = PlayerPrefs.GetInt("money");
-		loadin = false;
+		loading = false;
 	}
 
 	private IEnumerator wwwGETUrl()
@@ -30,9 +30,9 @@ public class menu : MonoBehaviour {
 		yield return www;
 		if (!string.IsNullOrEmpty (www.error)) 
 		{
-			intrnetAn = false;
+			internet_ok = false;
 		} else {
-			intrnetAn = true;
+			internet_ok = true;
 		}
 	}
 
@@ -43,7 +43,7 @@ public class menu : MonoBehaviour {
 		game_1 = PlayerPrefs.GetInt("game_1");
 		// The reward button appears only while the bonus is unclaimed and the connectivity check has
 		// succeeded. It is never hidden again from here, only in play_game_1.
-		if(game_1==0 & intrnetAn)
+		if(game_1==0 & internet_ok)
 		{
 			game_button.gameObject.SetActive(true);
 		}
@@ -62,7 +62,7 @@ public class menu : MonoBehaviour {
 			sound_off.gameObject.SetActive(true);
 			sound_on.gameObject.SetActive(false);
 		}
-		if(loadin == true)load.gameObject.SetActive(true);
+		if(loading == true)load.gameObject.SetActive(true);
 	}
 
 	public void Sound_On_Off()
@@ -100,7 +100,7 @@ public class menu : MonoBehaviour {
 
 	public void Play()
 	{
-		loadin = true;
+		loading = true;
 		AdmobAd.Instance().LoadInterstitialAd(false);
 		Application.LoadLevel("garage");
 	}
