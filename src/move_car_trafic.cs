@@ -66,7 +66,7 @@ public class move_car_trafic : MonoBehaviour {
 		if(transform.position.x > 3800)
 		{
 			Destroy(gameObject);
-			spawn_trafic.max_car_trafic-=1;
+			spawn_trafic.car_trafic_count-=1;
 		}
 		// A crash switches the car from a scripted path to physics, one time only.
 		if(crash)
@@ -91,7 +91,7 @@ public class move_car_trafic : MonoBehaviour {
 		{
 			_crash = true;
 			Destroy(gameObject);
-			spawn_trafic.max_car_trafic-=1;
+			spawn_trafic.car_trafic_count-=1;
 		}
 		// A car that touches another traffic car takes on its speed once, so cars don't drive
 		// through each other.

@@ -9,12 +9,12 @@ public class spawn_trafic : MonoBehaviour {
 	public Color color_highytime;
 	public Material day;
 	public Material hight;
-	public static int max_car_trafic;
-	private int gener_dist;
+	public static int car_trafic_count;
+	private int next_spawn_dist;
 	private int id_mode_save;
 	private int id_car_trafic;
 	private int id_line;
-	private int _id_line;
+	private int last_id_line;
 	private int dist_factor;
 	private int dist;
 
@@ -40,9 +40,9 @@ public class spawn_trafic : MonoBehaviour {
 			RenderSettings.ambientLight = color_daytime;
 			RenderSettings.skybox = day;
 		}
-		gener_dist = 50;
+		next_spawn_dist = 50;
 		dist_factor = 0;
-		max_car_trafic = 0;
+		car_trafic_count = 0;
 	}
 
 	void Update ()
@@ -58,29 +58,28 @@ public class spawn_trafic : MonoBehaviour {
 
 		// At most 10 cars exist at once. Spawning stops near the loop end and happens again every
 		// 20 units.
-		if(max_car_trafic < 10 & dist<3600 & dist>gener_dist)
+		if(car_trafic_count < 10 & dist<3600 & dist>next_spawn_dist)
 		{
 			id_car_trafic = Random.Range(0, 14);
 			id_line = Random.Range(0, 4);
 			// Never uses the same lane twice in a row. The loop needs at least two lane values to
 			// end.
-			while(id_line == _id_line)
+			while(id_line == last_id_line)
 			{
 				id_line = Random.Range(0, 4);
 			}
-			_id_line = id_line;
-			Vector3 a = new Vector3(transform.position.x+(dist+150), transform.position.y, line[id_line].transform.position.z);
-			Instantiate (car_trafic[id_car_trafic], a, transform.rotation);
-			max_car_trafic+=1;
-			gener_dist = dist+20;
+			last_id_line = id_line;
+			Instantiate (car_trafic[id_car_trafic], new Vector3(transform.position.x+(dist+150), transform.position.y, line[id_line].transform.position.z), transform.rotation);
+			car_trafic_count+=1;
+			next_spawn_dist = dist+20;
 		}
 		if(dist>3870)
 		{
-			gener_dist=0;
+			next_spawn_dist=0;
 			dist_factor+=1;
 		}
 		// Extra decrements, such as a destroy path that fires twice, cannot drive the count below
 		// zero.
-		if(max_car_trafic<=0)max_car_trafic=0;
+		if(car_trafic_count<=0)car_trafic_count=0;
 	}
 }

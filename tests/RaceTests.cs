@@ -158,7 +158,7 @@ public class RaceTests : SceneTest
 		Program.Run(10);
 		var cars = Engine.objects.Where(o => o.name.EndsWith("(Clone)") && o.tag == "car_trafic").ToList();
 		Assert.Equal(10, cars.Count);
-		Assert.Equal(10, spawn_trafic.max_car_trafic);
+		Assert.Equal(10, spawn_trafic.car_trafic_count);
 		Assert.All(cars, car => Assert.Contains(car.transform.position.z, new[] { -33f, -36f, -43f, -46f }));
 		Assert.All(cars, car => Assert.True(car.transform.position.x > 150));
 
@@ -175,7 +175,7 @@ public class RaceTests : SceneTest
 	{
 		Load("map_1", ("id_mode_save", 1));
 		GameObject same = Traffic(100, -46), opposite = Traffic(100, -33), cleared = Traffic(-10, -36), ended = Traffic(3799, -43);
-		spawn_trafic.max_car_trafic = 5;
+		spawn_trafic.car_trafic_count = 5;
 		Program.Run(1);
 		Assert.InRange(same.transform.position.x, 102, 106);
 		Assert.InRange(opposite.transform.position.x, 94, 98);
@@ -183,7 +183,7 @@ public class RaceTests : SceneTest
 		Program.Run(2);
 		Assert.DoesNotContain(cleared, Engine.objects);
 		Assert.DoesNotContain(ended, Engine.objects);
-		Assert.Equal(3, spawn_trafic.max_car_trafic);
+		Assert.Equal(3, spawn_trafic.car_trafic_count);
 	}
 
 	[Fact]
