@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class move_car_trafic : MonoBehaviour {
 	private bool caught;
-	private bool _crash;
+	private bool crashed;
 	private bool crash;
 	private int id_mode_save;
 	private int speed_car;
@@ -57,7 +57,7 @@ public class move_car_trafic : MonoBehaviour {
 		rigidbody.isKinematic = true;
 		crash = false;
 		caught = false;
-		_crash = false;
+		crashed = false;
 	}
 
 	void Update ()
@@ -74,28 +74,27 @@ public class move_car_trafic : MonoBehaviour {
 			transform.collider.isTrigger = false;
 			rigidbody.useGravity = true;
 			rigidbody.isKinematic = false;
-			iTween _itween = transform.GetComponent<iTween>();
-			_itween.enabled = false;
+			transform.GetComponent<iTween>().enabled = false;
 			crash = false;
 		}
 	}
 
 	void OnTriggerEnter(Collider col)
 	{
-		if(col.tag == "Player" & !_crash)
+		if(col.tag == "Player" & !crashed)
 		{
 			crash = true;
-			_crash = true;
+			crashed = true;
 		}
 		if(col.tag == "clear_car_trafic")
 		{
-			_crash = true;
+			crashed = true;
 			Destroy(gameObject);
 			spawn_trafic.car_trafic_count-=1;
 		}
 		// A car that touches another traffic car takes on its speed once, so cars don't drive
 		// through each other.
-		if(col.tag == "car_trafic" & !caught & !_crash)
+		if(col.tag == "car_trafic" & !caught & !crashed)
 		{
 			speed_car = col.gameObject.GetComponent<move_car_trafic>().speed_car;
 			iTween.MoveTo(gameObject, iTween.Hash("path",iTweenPath.GetPath("move_line_"+line), "speed", speed_car));
