@@ -32,9 +32,9 @@ public class garage : MonoBehaviour {
 	private int max_speed;
 	private int max_power;
 	private int max_braek;
-	private int _speed;
-	private int _power;
-	private int _braek;
+	private int base_speed;
+	private int base_power;
+	private int base_braek;
 	private int id_upgrades;
 	private int id_color;
 	private int buy_car;
@@ -158,46 +158,46 @@ public class garage : MonoBehaviour {
 		switch(id_car)
 		{
 		case 0:
-			_speed = 140;
-			_power = 85;
-			_braek = 70;
+			base_speed = 140;
+			base_power = 85;
+			base_braek = 70;
 			break;
 		case 1:
-			_speed = 155;
-			_power = 90;
-			_braek = 65;
+			base_speed = 155;
+			base_power = 90;
+			base_braek = 65;
 			break;
 		case 2:
-			_speed = 165;
-			_power = 100;
-			_braek = 60;
+			base_speed = 165;
+			base_power = 100;
+			base_braek = 60;
 			break;
 		case 3:
-			_speed = 180;
-			_power = 100;
-			_braek = 50;
+			base_speed = 180;
+			base_power = 100;
+			base_braek = 50;
 			break;
 		case 4:
-			_speed = 195;
-			_power = 105;
-			_braek = 45;
+			base_speed = 195;
+			base_power = 105;
+			base_braek = 45;
 			break;
 		case 5:
-			_speed = 210;
-			_power = 110;
-			_braek = 40;
+			base_speed = 210;
+			base_power = 110;
+			base_braek = 40;
 			break;
 		case 6:
-			_speed = 180;
-			_power = 100;
-			_braek = 90;
+			base_speed = 180;
+			base_power = 100;
+			base_braek = 90;
 			break;
 		}
 		// Each upgrade level adds 2 to the base stat before it is scaled onto 0..1. For car 5 at
 		// level 5: (210+10-130)/80 = 1.125, which Image.fillAmount clamps to 1.
-		indicator_speed.fillAmount = ((float)_speed+max_speed*2-130)/80;
-		indicator_power.fillAmount = ((float)_power+max_power*2-80)/40;
-		indicator_durability.fillAmount = ((float)_braek+max_braek*2-20)/70;
+		indicator_speed.fillAmount = ((float)base_speed+max_speed*2-130)/80;
+		indicator_power.fillAmount = ((float)base_power+max_power*2-80)/40;
+		indicator_durability.fillAmount = ((float)base_braek+max_braek*2-20)/70;
 
 		if(loading)load.gameObject.SetActive(true);
 		if(buy_car == 0)
