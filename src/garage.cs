@@ -552,9 +552,9 @@ public class garage : MonoBehaviour {
 		}
 	}
 
-	public void upgrades_button_name(int upgrades)
+	public void upgrades_button_name(int id_upgrade)
 	{
-		id_upgrades = upgrades;
+		id_upgrades = id_upgrade;
 	}
 
 	public void select_mode()
