@@ -184,7 +184,7 @@ public class GUI_element : MonoBehaviour {
 			
 		}
 
-		//// OPPOSILE_LANCE
+		//// OPPOSITE_LANE
 		
 		if (gameObject.transform.position.z > -38 & id_mode_save == 1 | gameObject.transform.position.z > -38 & id_mode_save == 3)   {
 			
